@@ -426,7 +426,7 @@ namespace DevPager
                     StringBuilder strContent = new StringBuilder();
                     RecordCount = Utils.ClearStringHtml(_PageContent).Length;
                     SumPage = (RecordCount + PageSize - 1) / PageSize;
-                    if (PageIndex != (_PageContent.Length / PageSize) + 1)
+                    if (PageIndex < SumPage)
                     {
                         strContent.Append(_PageContent.Substring(((PageIndex > SumPage ? SumPage : PageIndex) - 1) * PageSize, PageSize));
                     }
