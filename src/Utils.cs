@@ -75,11 +75,11 @@ namespace DevPager.Common
         /// <returns></returns>
         internal static string ClearStringHtml(string html)
         {
-            Regex objRegScript = new Regex("<script[\\s\\S]+</script *>", RegexOptions.IgnoreCase);
-            Regex objRegStyle = new Regex(" href *= *[\\s\\S]*script *:", RegexOptions.IgnoreCase);
-            Regex objRegScriptEvent = new Regex(" on[\\s\\S]*=", RegexOptions.IgnoreCase);
-            Regex objRegIframe = new Regex("<iframe[\\s\\S]+</iframe *>", RegexOptions.IgnoreCase);
-            Regex objRegframeset = new Regex("<frameset[\\s\\S]+</frameset *>", RegexOptions.IgnoreCase);
+            Regex objRegScript = new Regex("<script[\\s\\S]+?</script *>", RegexOptions.IgnoreCase);
+            Regex objRegStyle = new Regex(" href *= *[^>]*script *:", RegexOptions.IgnoreCase);
+            Regex objRegScriptEvent = new Regex(" on\\w+ *=", RegexOptions.IgnoreCase);
+            Regex objRegIframe = new Regex("<iframe[\\s\\S]+?</iframe *>", RegexOptions.IgnoreCase);
+            Regex objRegframeset = new Regex("<frameset[\\s\\S]+?</frameset *>", RegexOptions.IgnoreCase);
             Regex objRegImg = new Regex(@"\<img[^\>]+\>", RegexOptions.IgnoreCase);
             Regex objRegP2 = new Regex("</p>", RegexOptions.IgnoreCase);
             Regex objRegP1 = new Regex("<p>", RegexOptions.IgnoreCase);

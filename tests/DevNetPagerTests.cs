@@ -250,6 +250,21 @@ public class DevNetPagerTests
         Assert.Equal("uvwxy", pager.DevPagerArticle);
     }
 
+    [Theory]
+    [InlineData("<iframe src=\"a.html\"></iframe>Two<iframe src=\"b.html\"></iframe>")]
+    [InlineData("<frameset><frame src=\"a.html\"></frameset>Two<frameset></frameset>")]
+    [InlineData("<script>a();</script>Two<script>b();</script>")]
+    [InlineData("<a href=\"a.html\">T</a>wo <a href=\"javascript:b()\"></a>")]
+    public void ArticleByLength_PageCountDropsEachBlockButNotTheTextBetween(string content)
+    {
+        var pager = Pager("DevPage=1");
+        pager.PagerArticleType = false;
+        pager.PageContent = content;
+
+        Assert.Equal(content, pager.DevPagerArticle);
+        Assert.Contains("1/1   共: 3 条记录", Render(pager));
+    }
+
     [Fact]
     public void ArticleByLength_IndexItCannotServeGivesItsMessage()
     {
