@@ -426,13 +426,14 @@ namespace DevPager
                     StringBuilder strContent = new StringBuilder();
                     RecordCount = Utils.ClearStringHtml(_PageContent).Length;
                     SumPage = (RecordCount + PageSize - 1) / PageSize;
+                    int StartIndex = Utils.HtmlIndex(_PageContent, ((PageIndex > SumPage ? SumPage : PageIndex) - 1) * PageSize);
                     if (PageIndex < SumPage)
                     {
-                        strContent.Append(_PageContent.Substring(((PageIndex > SumPage ? SumPage : PageIndex) - 1) * PageSize, PageSize));
+                        strContent.Append(_PageContent.Substring(StartIndex, Utils.HtmlIndex(_PageContent, PageIndex * PageSize) - StartIndex));
                     }
                     else
                     {
-                        strContent.Append(_PageContent.Substring(((PageIndex > SumPage ? SumPage : PageIndex) - 1) * PageSize, _PageContent.Length - ((PageIndex > SumPage ? SumPage : PageIndex) - 1) * PageSize));
+                        strContent.Append(_PageContent.Substring(StartIndex, _PageContent.Length - StartIndex));
                     }
                     return strContent.ToString();
                 }

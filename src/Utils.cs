@@ -102,6 +102,28 @@ namespace DevPager.Common
         }
 
         /// <summary>
+        /// 返回HTML中前textLength个文字之后的位置,同ClearStringHtml不计标签和空格
+        /// </summary>
+        /// <param name="html"></param>
+        /// <param name="textLength"></param>
+        /// <returns>textLength为负或多于文字时,返回的位置在HTML之外</returns>
+        internal static int HtmlIndex(string html, int textLength)
+        {
+            int index = 0;
+            for (; textLength > 0 && index < html.Length; index++)
+            {
+                int end = html[index] == '<' ? html.IndexOf('>', index) : -1;
+                if (end > 0)
+                    index = end;
+                else if (string.CompareOrdinal(html, index, "&nbsp;", 0, 6) == 0)
+                    index += 5;
+                else if (html[index] != ' ')
+                    textLength--;
+            }
+            return index + textLength;
+        }
+
+        /// <summary>
         /// 返回JS函数
         /// </summary>
         /// <param name="UniqueIDS"></param>

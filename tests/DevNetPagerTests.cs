@@ -233,16 +233,16 @@ public class DevNetPagerTests
     }
 
     [Fact]
-    public void ArticleByLength_LastLinkedPageEndsWithTheArticleAndPagesPastItShowIt()
+    public void ArticleByLength_PagesOfTextNotTags_LastLinkedPageEndsWithTheArticleAndPagesPastItShowIt()
     {
-        var pager = Pager("DevPage=3");
+        var pager = Pager("DevPage=2");
         pager.PagerArticleType = false;
-        pager.PageContent = "<p>abcdefghijklmnopqrstuvwxy</p>";
+        pager.PageContent = "<p>Turn on the <a href=\"lamp.html\">lamp</a> now</p>";
 
-        Assert.Equal("rstuvwxy</p>", pager.DevPagerArticle);
+        Assert.Equal("amp</a> now</p>", pager.DevPagerArticle);
         string html = Render(pager);
-        Assert.Contains("3/3   共: 25 条记录", html);
-        Assert.DoesNotContain("?DevPage=4", html);
+        Assert.Contains("2/2   共: 16 条记录", html);
+        Assert.DoesNotContain("?DevPage=3", html);
 
         pager = Pager("DevPage=9");
         pager.PagerArticleType = false;
