@@ -76,7 +76,7 @@ namespace DevPager.Common
         internal static string ClearStringHtml(string html)
         {
             Regex objRegScript = new Regex("<script[\\s\\S]+?</script *>", RegexOptions.IgnoreCase);
-            Regex objRegStyle = new Regex(" href *= *[^>]*script *:", RegexOptions.IgnoreCase);
+            Regex objRegScriptHref = new Regex(" href *= *[^>]*script *:", RegexOptions.IgnoreCase);
             Regex objRegScriptEvent = new Regex(" on\\w+ *=", RegexOptions.IgnoreCase);
             Regex objRegIframe = new Regex("<iframe[\\s\\S]+?</iframe *>", RegexOptions.IgnoreCase);
             Regex objRegframeset = new Regex("<frameset[\\s\\S]+?</frameset *>", RegexOptions.IgnoreCase);
@@ -86,7 +86,7 @@ namespace DevPager.Common
             Regex objRegHtml = new Regex("<[^>]*>", RegexOptions.IgnoreCase);
 
             html = objRegScript.Replace(html, "");
-            html = objRegStyle.Replace(html, "");
+            html = objRegScriptHref.Replace(html, "");
             html = objRegScriptEvent.Replace(html, " _disibledevent=");
             html = objRegIframe.Replace(html, "");
             html = objRegframeset.Replace(html, "");
