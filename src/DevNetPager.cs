@@ -395,13 +395,11 @@ namespace DevPager
             {
                 try
                 {
-                    string[] TempStr = StringHelp.StringSplit(PageContent, PageBreak);
+                    string[] ArticleParts = StringHelp.StringSplit(PageContent, PageBreak);
                     PageSize = 1;
-                    RecordCount = TempStr.Length;
-                    StringBuilder StrSql = new StringBuilder();
-                    int i = (TempStr.Length < PageIndex ? TempStr.Length : PageIndex);
-                    StrSql.Append(TempStr[(PageIndex <1 ? 0 : i-1)].ToString());
-                    return StrSql.ToString();
+                    RecordCount = ArticleParts.Length;
+                    int i = (ArticleParts.Length < PageIndex ? ArticleParts.Length : PageIndex);
+                    return ArticleParts[(PageIndex <1 ? 0 : i-1)];
                 }
                 catch
                 {
