@@ -420,20 +420,17 @@ namespace DevPager
                 //获得文章字符串
                 try
                 {
-                    string _PageContent = PageContent;
-                    StringBuilder strContent = new StringBuilder();
-                    RecordCount = Utils.ClearStringHtml(_PageContent).Length;
+                    RecordCount = Utils.ClearStringHtml(PageContent).Length;
                     SumPage = (RecordCount + PageSize - 1) / PageSize;
-                    int StartIndex = Utils.HtmlIndex(_PageContent, ((PageIndex > SumPage ? SumPage : PageIndex) - 1) * PageSize);
+                    int StartIndex = Utils.HtmlIndex(PageContent, ((PageIndex > SumPage ? SumPage : PageIndex) - 1) * PageSize);
                     if (PageIndex < SumPage)
                     {
-                        strContent.Append(_PageContent.Substring(StartIndex, Utils.HtmlIndex(_PageContent, PageIndex * PageSize) - StartIndex));
+                        return PageContent.Substring(StartIndex, Utils.HtmlIndex(PageContent, PageIndex * PageSize) - StartIndex);
                     }
                     else
                     {
-                        strContent.Append(_PageContent.Substring(StartIndex, _PageContent.Length - StartIndex));
+                        return PageContent.Substring(StartIndex, PageContent.Length - StartIndex);
                     }
-                    return strContent.ToString();
                 }
                 catch
                 {
