@@ -686,13 +686,12 @@ namespace DevPager
             {
                 try
                 {
-                    string[] TempStr = Directory.GetFiles(HttpContext.Current.Server.MapPath(ImagesDirectory), ImagesFile);
-                    RecordCount = TempStr.Length;
+                    string[] ImageFiles = Directory.GetFiles(HttpContext.Current.Server.MapPath(ImagesDirectory), ImagesFile);
+                    RecordCount = ImageFiles.Length;
                     if (RecordCount > 0)
                     {
                         PageSize = 1;
-                        string[] ArTempStr = Directory.GetFiles(HttpContext.Current.Server.MapPath(ImagesDirectory), ImagesFile);
-                        return ImagesDirectory + "/" + Path.GetFileName(ArTempStr[PageIndex < 1 ? 0 : PageIndex - 1]);
+                        return ImagesDirectory + "/" + Path.GetFileName(ImageFiles[PageIndex < 1 ? 0 : PageIndex - 1]);
                     }
                     return null;
                 }
