@@ -11,7 +11,7 @@ namespace DevPager.Common
         /// <summary>
         /// 将sting分割成数组
         /// </summary>
-        /// <param name="strSource">整个草字符串原</param>
+        /// <param name="strSource">整个原字符串</param>
         /// <param name="strSplit">要替换的字符串</param>
         internal static string[] StringSplit(string strSource, string strSplit)
         {
