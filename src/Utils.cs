@@ -126,14 +126,14 @@ namespace DevPager.Common
         /// <summary>
         /// 返回JS函数
         /// </summary>
-        /// <param name="UniqueIDS"></param>
+        /// <param name="UniqueID"></param>
         /// <returns></returns>
-        internal static string WriteLineJs(string UniqueIDS)
+        internal static string WriteLineJs(string UniqueID)
         {
             StringBuilder sb = new StringBuilder();
             sb.Append("<script language=\"javascript\" type=\"text/javascript\">"
                   + "String.prototype.format = function(){var args = arguments;return this.replace(/\\{(\\d+)\\}/g,function(m,i){return args[i];});};"
-                  + "function DevPagerGoTo" + UniqueIDS + "(Url){var PagerValue=document.getElementById(\"DevPagerValue" + UniqueIDS + "\").value;window.location.href=Url.format(PagerValue);}</script>");
+                  + "function DevPagerGoTo" + UniqueID + "(Url){var PagerValue=document.getElementById(\"DevPagerValue" + UniqueID + "\").value;window.location.href=Url.format(PagerValue);}</script>");
             return sb.ToString();
         }
 
