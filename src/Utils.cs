@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using System.Text.RegularExpressions;
 
 namespace DevPager.Common
@@ -130,11 +129,9 @@ namespace DevPager.Common
         /// <returns></returns>
         internal static string WriteLineJs(string UniqueID)
         {
-            StringBuilder sb = new StringBuilder();
-            sb.Append("<script language=\"javascript\" type=\"text/javascript\">"
+            return "<script language=\"javascript\" type=\"text/javascript\">"
                   + "String.prototype.format = function(){var args = arguments;return this.replace(/\\{(\\d+)\\}/g,function(m,i){return args[i];});};"
-                  + "function DevPagerGoTo" + UniqueID + "(Url){var PagerValue=document.getElementById(\"DevPagerValue" + UniqueID + "\").value;window.location.href=Url.format(PagerValue);}</script>");
-            return sb.ToString();
+                  + "function DevPagerGoTo" + UniqueID + "(Url){var PagerValue=document.getElementById(\"DevPagerValue" + UniqueID + "\").value;window.location.href=Url.format(PagerValue);}</script>";
         }
 
     }
