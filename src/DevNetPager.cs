@@ -222,7 +222,7 @@ namespace DevPager
         }
 
         /// <summary>
-        /// 下一夜显示
+        /// 下一页显示
         /// </summary>
         [Description("下一页按钮样式,可以用图片代替格式:<img src=下一页按钮路径 />,也可以用英文代替如:NextPage")]
         public string NextPage
